@@ -383,8 +383,19 @@ namespace elriria.ecommerce.pos2009.ralvitro
 
             execCommand(sSQL);
         }
+        /// <summary>
+        /// Makes the add-in's own table elriria_weborder when it is missing, keyed on weborderid so
+        /// that parseNewWebOrder turns away a second row for one order.
+        /// </summary>
         public static void initialize()
         {
+            string sSQL = "if not exists (select * from dbo.sysobjects where id = object_id(N'[dbo].[elriria_weborder]') ";
+            sSQL += " and (OBJECTPROPERTY(id, N'IsUserTable') = 1) ) ";
+            sSQL += " CREATE TABLE [dbo].[elriria_weborder] ([weborderid] int NOT NULL, [weborderfullname] nvarchar(255) NULL, ";
+            sSQL += " [webordersource] nvarchar(255) NULL, [webordertotalcost] float NULL)";
+
+            execCommand(sSQL);
+            addPrimaryKey("elriria_weborder", "weborderid");
         }
 
         /// <summary>

@@ -1114,8 +1114,8 @@ namespace elriria.ecommerce.pos2009.ralvitro
             ITransaction _transaction = transactionManager.PosInstance.CurrentTransaction;
             IOrder salesTransaction = (IOrder) _transaction;
 
-            // Stays 0 when no address matches.
-            int nMatchingAddress = 0;
+            // Stays -1, which no index takes, when no address matches.
+            int nMatchingAddress = -1;
 
             for (int i = 0; i < salesTransaction.Customer.ShippingAddresses.Length; i++)
             {
@@ -1136,7 +1136,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             }
 
             //if user requires we add the shipping address to the Customer record if there's no matching address.
-            if ((nMatchingAddress == 0) & bCreateIfCannotMatch)
+            if ((nMatchingAddress == -1) & bCreateIfCannotMatch)
             {
                 DataManager.sqlConnectionProvider.EstablishSqlConnectionAndRun(connection =>
                                                                                    {
@@ -1270,7 +1270,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
                 assignShippingAddress(arrShippingAddress, false);
             }
 
-            if (nMatchingAddress > 0)
+            if (nMatchingAddress >= 0)
             {
                 salesTransaction.Customer.ShipToAddress = salesTransaction.Customer.ShippingAddresses[nMatchingAddress];
             }

@@ -124,8 +124,9 @@ namespace SqlServerStandIn
         }
 
         /// <summary>
-        /// SQLite can't add a key to a table, so the table is made again with the key and its rows
-        /// copied in; a duplicate fails the copy and leaves the table as it was.
+        /// SQLite can't add a key to a table, so the table is made again with the key, its rows
+        /// copied in and its indexes made again; a duplicate fails the copy and leaves the table as
+        /// it was.
         /// </summary>
         private void AddPrimaryKey(string table, string name, string columns)
         {
@@ -135,6 +136,7 @@ namespace SqlServerStandIn
                 throw new InvalidOperationException("Cannot find the object \"" + table + "\".");
             string create = (string)found.Rows[0][0];
             create = create.Substring(0, create.LastIndexOf(')')) + ", CONSTRAINT \"" + name + "\" PRIMARY KEY (" + columns + "))";
+            List<object[]> indexes = Run("SELECT sql FROM sqlite_master WHERE type = 'index' AND sql IS NOT NULL AND tbl_name = @table COLLATE NOCASE", p).Rows;
 
             Run("BEGIN", null);
             try
@@ -143,6 +145,8 @@ namespace SqlServerStandIn
                 Run(create, null);
                 Run("INSERT INTO \"" + table + "\" SELECT * FROM \"" + table + "__rebuilt\"", null);
                 Run("DROP TABLE \"" + table + "__rebuilt\"", null);
+                foreach (object[] index in indexes)
+                    Run((string)index[0], null);
                 Run("COMMIT", null);
             }
             catch (Exception)

@@ -156,10 +156,26 @@ namespace RALVITRO4POS.Tests
 
                 Sale sale = shop.Pos.Sale;
                 Assert.Equal("web-00000008", sale.Customer.AccountNumber);
-                Assert.Equal("Doyle Crafts|3 Abbey Street|Unit 2|Kilkenny|R95 D4E5|liam.doyle@mail.example|056 555 0404",
-                    shop.Scalar("SELECT Company+'|'+Address+'|'+Address2+'|'+City+'|'+Zip+'|'+EmailAddress+'|'+PhoneNumber FROM Customer WHERE AccountNumber = 'web-00000008'"));
+                Assert.Equal("Mr Liam Doyle|Doyle Crafts|3 Abbey Street|Unit 2|Kilkenny|R95 D4E5|liam.doyle@mail.example|056 555 0404|056 555 0405|Trade",
+                    shop.Scalar("SELECT Title+' '+FirstName+' '+LastName+'|'+Company+'|'+Address+'|'+Address2+'|'+City+'|'+Zip+'|'+EmailAddress+'|'+PhoneNumber+'|'+FaxNumber+'|'+CustomText1 FROM Customer WHERE AccountNumber = 'web-00000008'"));
                 Assert.Equal("Kilkenny", sale.Customer.ShipToAddress.City);
                 Assert.Equal(new[] { "CUP-400" }, sale.Items.Select(i => i.ItemLookupCode));
+            }
+        }
+
+        [Fact]
+        public void A_buyer_is_found_by_the_matching_field_and_a_new_ship_to_is_added_to_the_customer()
+        {
+            using (var shop = new Shop())
+            {
+                shop.GetWebOrders().Open("WO-1006");
+
+                Sale sale = shop.Pos.Sale;
+                Assert.Equal("C-1002", sale.Customer.AccountNumber);
+                Assert.Equal("Dublin", sale.Customer.ShipToAddress.City);
+                Assert.Equal("Sean Byrne|4 Mill Lane,Niamh Byrne|9 College Road",
+                    shop.Scalar("SELECT group_concat(Name+'|'+Address) FROM ShipTo WHERE CustomerID = 2"));
+                Assert.Equal(1, shop.Count("SELECT COUNT(*) FROM Customer WHERE EmailAddress = 'sean.byrne@mail.example'"));
             }
         }
 

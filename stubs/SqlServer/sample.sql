@@ -36,7 +36,7 @@ INSERT INTO Exchange (DateCreated, Comment, Status, Data) VALUES ('2026-12-01 10
 <Total><Line type="SHIPPING">6.95</Line><Line type="TOTAL">46.94</Line></Total>
 </Order>');
 INSERT INTO Exchange (DateCreated, Comment, Status, Data) VALUES ('2026-12-05 16:40:00', N'WO-1004', 0, N'<Order domain="shop.example">
-<AddressInfo type="BILL" id="B4"><Name><First>Liam</First><Last>Doyle</Last><Full>Liam Doyle</Full></Name><Company>Doyle Crafts</Company><Address1>3 Abbey Street</Address1><Address2>Unit 2</Address2><City>Kilkenny</City><State>Leinster</State><Country>Ireland</Country><Zip>R95 D4E5</Zip><Phone>056 555 0404</Phone><Email>liam.doyle@mail.example</Email></AddressInfo>
+<AddressInfo type="BILL" id="B4"><Title>Mr</Title><Name><First>Liam</First><Last>Doyle</Last><Full>Liam Doyle</Full></Name><Company>Doyle Crafts</Company><Address1>3 Abbey Street</Address1><Address2>Unit 2</Address2><City>Kilkenny</City><State>Leinster</State><Country>Ireland</Country><Zip>R95 D4E5</Zip><Phone>056 555 0404</Phone><Fax>056 555 0405</Fax><Email>liam.doyle@mail.example</Email><TaxExempt>0</TaxExempt><CustomText1>Trade</CustomText1></AddressInfo>
 <AddressInfo type="SHIP" id="S4"><Name><First>Liam</First><Last>Doyle</Last><Full>Liam Doyle</Full></Name><Company>Doyle Crafts</Company><Address1>3 Abbey Street</Address1><Address2>Unit 2</Address2><City>Kilkenny</City><State>Leinster</State><Country>Ireland</Country><Zip>R95 D4E5</Zip></AddressInfo>
 <Shipping>Standard Post</Shipping>
 <Comments>First order.</Comments>

@@ -437,92 +437,45 @@ namespace SqlServerStandIn
             return Encoding.Unicode.GetString(Bytes(count * 2));
         }
 
+        /// <summary>The parameter types that the add-in and the stand-ins send: int, float and nvarchar (ntext for a long statement).</summary>
         public object TypedValue()
         {
             byte type = Byte();
             switch (type)
             {
-                case 0x26: case 0x6D: case 0x68: case 0x6F: case 0x6E:
+                case 0x26:
+                case 0x6D:
                     Byte();
-                    return Fixed(type, Byte());
-                case 0x6A: case 0x6C:
-                    Byte();
-                    Byte();
-                    byte scale = Byte();
                     int length = Byte();
                     if (length == 0)
                         return null;
-                    bool positive = Byte() == 1;
-                    byte[] digits = Bytes(length - 1);
-                    decimal magnitude = 0;
-                    for (int i = digits.Length - 1; i >= 0; i--)
-                        magnitude = magnitude * 256 + digits[i];
-                    for (int i = 0; i < scale; i++)
-                        magnitude /= 10;
-                    return (double)(positive ? magnitude : -magnitude);
-                case 0x30: return Fixed(0x26, 1);
-                case 0x34: return Fixed(0x26, 2);
-                case 0x38: return Fixed(0x26, 4);
-                case 0x7F: return Fixed(0x26, 8);
-                case 0x3E: return Fixed(0x6D, 8);
-                case 0x32: return Fixed(0x68, 1);
-                case 0x3D: return Fixed(0x6F, 8);
-                case 0xE7: case 0xEF: case 0xA7: case 0xAF:
-                    return Characters(type, UShort());
-                case 0x63: case 0x23:
+                    if (type == 0x6D)
+                        return length == 4 ? BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
+                    if (length == 1) return (long)Byte();
+                    if (length == 2) return (long)BitConverter.ToInt16(Bytes(2), 0);
+                    if (length == 4) return (long)Int();
+                    return BitConverter.ToInt64(Bytes(8), 0);
+                case 0xE7:
+                    return NVarChar();
+                case 0x63:
                     Int();
                     Bytes(5);
                     int textLength = Int();
-                    if (textLength == -1)
-                        return null;
-                    return Decode(type == 0x63, Bytes(textLength));
+                    return textLength == -1 ? null : Encoding.Unicode.GetString(Bytes(textLength));
                 default:
                     throw new NotSupportedException("Parameter type 0x" + type.ToString("X2") + " is not supported by the stand-in.");
             }
         }
 
-        private object Fixed(byte type, int length)
+        /// <summary>An nvarchar value, or with a maximum length of 0xFFFF an nvarchar(max) one in chunks.</summary>
+        private string NVarChar()
         {
-            if (length == 0)
-                return null;
-            switch (type)
-            {
-                case 0x26:
-                    if (length == 1) return (long)Byte();
-                    if (length == 2) return (long)BitConverter.ToInt16(Bytes(2), 0);
-                    if (length == 4) return (long)Int();
-                    return BitConverter.ToInt64(Bytes(8), 0);
-                case 0x6D:
-                    return length == 4 ? BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
-                case 0x68:
-                    return Byte() != 0;
-                case 0x6E:
-                    if (length == 4)
-                        return Int() / 10000.0;
-                    long high = Int();
-                    long low = (uint)Int();
-                    return ((high << 32) | low) / 10000.0;
-                default:
-                    if (length == 4)
-                    {
-                        int days = UShort();
-                        return new DateTime(1900, 1, 1).AddDays(days).AddMinutes(UShort());
-                    }
-                    int day = Int();
-                    uint ticks = (uint)Int();
-                    return new DateTime(1900, 1, 1).AddDays(day).AddTicks((long)Math.Round(ticks * (TimeSpan.TicksPerSecond / 300.0)));
-            }
-        }
-
-        private object Characters(byte type, ushort maxLength)
-        {
-            bool unicode = type == 0xE7 || type == 0xEF;
-            if (type == 0xE7 || type == 0xA7 || type == 0xEF || type == 0xAF)
-                Bytes(5);
+            ushort maxLength = UShort();
+            Bytes(5);
             if (maxLength != 0xFFFF)
             {
                 ushort length = UShort();
-                return length == 0xFFFF ? null : Decode(unicode, Bytes(length));
+                return length == 0xFFFF ? null : Encoding.Unicode.GetString(Bytes(length));
             }
             long total = BitConverter.ToInt64(Bytes(8), 0);
             if (total == -1)
@@ -530,12 +483,7 @@ namespace SqlServerStandIn
             var all = new MemoryStream();
             for (int chunk = Int(); chunk != 0; chunk = Int())
                 all.Write(Bytes(chunk), 0, chunk);
-            return Decode(unicode, all.ToArray());
-        }
-
-        private static string Decode(bool unicode, byte[] bytes)
-        {
-            return unicode ? Encoding.Unicode.GetString(bytes) : Encoding.GetEncoding(1252).GetString(bytes);
+            return Encoding.Unicode.GetString(all.ToArray());
         }
     }
 }

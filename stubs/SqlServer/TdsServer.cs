@@ -267,14 +267,12 @@ namespace SqlServerStandIn
                 error = e.Message;
             }
 
-            long total = 0;
             for (int i = 0; i < results.Count; i++)
             {
                 StatementResult result = results[i];
                 bool more = error != null || rpc || i < results.Count - 1;
                 if (result.Columns != null)
                     WriteResultSet(w, result);
-                total += result.RowCount;
                 w.Bytes(Done(doneToken, (ushort)((more ? 0x0001 : 0) | (result.Counted ? 0x0010 : 0)),
                     (ushort)(result.Columns != null ? 0xC1 : 0), result.RowCount));
             }

@@ -1059,6 +1059,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                 ToString() +
                             "; UPDATE customer SET primaryshiptoid=@@IDENTITY WHERE id=" + customer.ID.ToString();
                         DataManager.execCommand(sAddShipToQuery);
+                        order.SetCustomerByCustomerID(customer.ID);
                     }
 
 

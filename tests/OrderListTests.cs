@@ -168,6 +168,12 @@ namespace RALVITRO4POS.Tests
         {
             using (var shop = new Shop())
             {
+                OrderList list = shop.GetWebOrders();
+                list.Press("allWebOrdersToolStripMenuItem");
+                list.Open("WO-1001");
+                Assert.Equal(1, shop.Count("SELECT COUNT(*) FROM ShipTo WHERE CustomerID = 2"));
+                Assert.Equal(shop.Count("SELECT ID FROM ShipTo WHERE CustomerID = 2"), ((ContactInfo)shop.Pos.Sale.Customer.ShipToAddress).ID);
+
                 shop.GetWebOrders().Open("WO-1006");
 
                 Sale sale = shop.Pos.Sale;

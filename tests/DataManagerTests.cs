@@ -71,6 +71,9 @@ namespace RALVITRO4POS.Tests
                 DataManager.execCommand("INSERT INTO webnote (weborderid, note) VALUES (1, 'same')");
                 DataManager.execCommand("INSERT INTO webnote (weborderid, note) VALUES (2, 'same')");
                 Assert.Throws<SqlException>(() => DataManager.execCommand("INSERT INTO webnote (weborderid, note) VALUES (1, 'other')"));
+
+                DataManager.execCommand("UPDATE Item SET Price=Price+1 WHERE ItemLookupCode='TEA-300'");
+                Assert.Equal(7.25, shop.Scalar("SELECT Price FROM Item WHERE ItemLookupCode = 'TEA-300'"));
             }
         }
     }

@@ -70,6 +70,7 @@ namespace SqlServerStandIn
             // between them is translated.
             var output = new StringBuilder();
             var code = new StringBuilder();
+            bool afterString = false;
             for (int i = 0; i < sql.Length; i++)
             {
                 char c = sql[i];
@@ -79,8 +80,9 @@ namespace SqlServerStandIn
                     if (c == '\'' && code.Length > 0 && (code[code.Length - 1] == 'N' || code[code.Length - 1] == 'n')
                         && (code.Length == 1 || !char.IsLetterOrDigit(code[code.Length - 2]) && code[code.Length - 2] != '_'))
                         code.Length--;
-                    output.Append(Code(code.ToString()));
+                    output.Append(Code(code.ToString(), afterString, c == '\''));
                     code.Clear();
+                    afterString = c == '\'';
                     string quoted = sql.Substring(i, end - i + 1);
                     if (c == '[')
                     {
@@ -97,17 +99,23 @@ namespace SqlServerStandIn
                 else
                     code.Append(c);
             }
-            output.Append(Code(code.ToString()));
+            output.Append(Code(code.ToString(), afterString, false));
             return LimitTop(output.ToString());
         }
 
-        private static string Code(string code)
+        /// <summary>
+        /// Translates the code between strings and names. A '+' next to a string literal joins text
+        /// and becomes '||'; every other '+' stays SQLite's numeric '+'.
+        /// </summary>
+        private static string Code(string code, bool afterString, bool beforeString)
         {
             code = Regex.Replace(code, @"\bdbo\.", string.Empty, Options);
             code = Regex.Replace(code, @"@@IDENTITY\b", "last_insert_rowid()", Options);
             code = Regex.Replace(code, @"\bGETDATE\s*\(\s*\)", "datetime('now', 'localtime')", Options);
             code = Regex.Replace(code, @"\bLEN\s*\(", "length(", Options);
-            return code.Replace("+", "||");
+            if (afterString)
+                code = Regex.Replace(code, @"^(\s*)\+", "$1||");
+            return beforeString ? Regex.Replace(code, @"\+(\s*)$", "||$1") : code;
         }
 
         /// <summary>SELECT TOP n ... becomes SELECT ... LIMIT n, at the end of that SELECT's parentheses.</summary>

@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Xml;
 using System.IO;
 using System.Collections.Generic;
@@ -427,7 +428,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
                 {
                     if (XMLUtils.XMLAttribAsString(xNodeOrderTotalLine, "type") == "TOTAL")
                     {
-                        nOrderTotal = Convert.ToDouble(XMLUtils.getElementContent(xNodeOrderTotalLine));
+                        nOrderTotal = Convert.ToDouble(XMLUtils.getElementContent(xNodeOrderTotalLine), CultureInfo.InvariantCulture);
                         break;
                     }
                 }//next
@@ -519,8 +520,15 @@ namespace elriria.ecommerce.pos2009.ralvitro
                             {
                                 debug("Found new unprocessed order .. exchange.id=" + reader["ID"]);
                                 // Each order gets its own connection callback while this reader is
-                                // still open.
-                                parseNewWebOrder(Convert.ToInt32(reader["ID"]), Convert.ToString(reader["Data"]));
+                                // still open. An order that can't be read is skipped, so the orders
+                                // after it are still parsed.
+                                try
+                                {
+                                    parseNewWebOrder(Convert.ToInt32(reader["ID"]), Convert.ToString(reader["Data"]));
+                                }
+                                catch
+                                {
+                                }
                             }
 
                             cmd.Connection.Close();

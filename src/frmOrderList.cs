@@ -6,6 +6,7 @@
     using System.Data.SqlClient;
     using System.Diagnostics;
     using System.Drawing;
+    using System.Globalization;
     using System.IO;
     using System.Text.RegularExpressions;
     using System.Windows.Forms;
@@ -280,7 +281,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             {
                 // The Line text becomes the charge amount. The text of the Shipping node is passed
                 // alongside it as the shipping description.
-                transactionManager.AddShippingCharge(Convert.ToDecimal(XMLUtils.getElementContent(xTotalLine)),
+                transactionManager.AddShippingCharge(Convert.ToDecimal(XMLUtils.getElementContent(xTotalLine), CultureInfo.InvariantCulture),
                                                      XMLUtils.getElementContent(xShipping));
                 break;
             }
@@ -321,9 +322,9 @@ namespace elriria.ecommerce.pos2009.ralvitro
             Int32.TryParse(XMLUtils.getElementContent(xItemId), out newItem.itemId);
             newItem.itemLookupCode = XMLUtils.getElementContent(xItemCode);
             newItem.discountCode = XMLUtils.getElementContent(xItemDiscountCode);
-            // Convert.ToDecimal parses with the current culture, so a unit price such as "12.50"
-            // depends on the decimal separator of the POS machine.
-            newItem.price = Convert.ToDecimal(XMLUtils.getElementContent(xItemUnitPrice));
+            // Web order prices use a dot, so a unit price such as "12.50" is read with the
+            // invariant culture, whatever the decimal separator of the POS machine.
+            newItem.price = Convert.ToDecimal(XMLUtils.getElementContent(xItemUnitPrice), CultureInfo.InvariantCulture);
             newItem.comment = XMLUtils.getElementContent(xItemComment);
             newItem.description = XMLUtils.getElementContent(xItemDescription);
 
@@ -628,6 +629,12 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                                                                            sWhereClause.Add(
                                                                                                "(PhoneNumber = @PhoneNumber)");
 
+                                                                                       // With none of these values there is nothing to
+                                                                                       // match on, so no customer is found and a new
+                                                                                       // account is made.
+                                                                                       if (sWhereClause.Count == 0)
+                                                                                           sWhereClause.Add("1=0");
+
                                                                                        // The WHERE text is built only from the fixed
                                                                                        // clauses above; every value is passed as a
                                                                                        // parameter.
@@ -760,6 +767,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                                                                        connection.Close();
                                                                                    }
                                                                                });
+            formSelectCustomer.Dispose();
             return returnResult;
         }
 
@@ -954,6 +962,11 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                                                                            reader.Close();
                                                                                        }
 
+                                                                                       // Still empty only when no next account number could
+                                                                                       // be made; no customer is added then.
+                                                                                       if (sAccountNumber == string.Empty)
+                                                                                           return;
+
                                                                                        //ACCOUNT READY FOR PROCESSING:
 
                                                                                        //Add the new account with the account number..
@@ -1036,6 +1049,8 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                                                                            command.Connection.Close();
                                                                                    }
                                                                                });
+            if (sAccountNumber == string.Empty)
+                return false;
 
                 //*** load customer up into transaction -
             try

@@ -24,6 +24,11 @@ namespace RALVITRO4POS.Tests
                 Assert.Equal(new[] { "WO-1002" }, DataManager.getOrderList("", "", 2).Select(o => o.orderNumber));
                 Assert.Equal(6, DataManager.getOrderList("", "", 9).Count);
                 Assert.Equal(new[] { "WO-1006", "WO-1001" }, DataManager.getOrderList("weborderfullname", "sean", 9).Select(o => o.orderNumber));
+
+                DataManager.execCommand("INSERT INTO Exchange (DateCreated, Comment, Data) VALUES ('2026-12-11 09:00:00', N'WO-1007', N'<Order><Total>')");
+                DataManager.execCommand("INSERT INTO Exchange (DateCreated, Comment, Data) VALUES ('2026-12-12 10:00:00', N'WO-1008', N'<Order><Total><Line type=\"TOTAL\">16.50</Line></Total></Order>')");
+                Shop.InCulture("de-DE", DataManager.parseNewWebOrders);
+                Assert.Equal(16.5, shop.Scalar("SELECT webordertotalcost FROM elriria_weborder WHERE weborderid = 8"));
             }
         }
 

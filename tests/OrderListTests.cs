@@ -129,6 +129,10 @@ namespace RALVITRO4POS.Tests
                 Assert.Equal(new[] { "KET-100 24.99 1 Gift wrapped", "MUG-200 7.50 2 Discount: MUGS10" },
                     sale.Items.Select(i => i.ItemLookupCode + " " + i.Due.ChargePerUnit + " " + i.Due.Quantity + " " + i.Comment));
                 Assert.True(list.Form.IsDisposed);
+
+                Shop.InCulture("de-DE", () => shop.GetWebOrders().Open("WO-1003"));
+                Assert.Equal(6.95m, shop.Pos.Sale.ShippingCharge.Amount);
+                Assert.Equal(24.99m, shop.Pos.Sale.Items.First().Due.ChargePerUnit);
             }
         }
 
@@ -160,6 +164,16 @@ namespace RALVITRO4POS.Tests
                     shop.Scalar("SELECT Title+' '+FirstName+' '+LastName+'|'+Company+'|'+Address+'|'+Address2+'|'+City+'|'+Zip+'|'+EmailAddress+'|'+PhoneNumber+'|'+FaxNumber+'|'+CustomText1 FROM Customer WHERE AccountNumber = 'web-00000008'"));
                 Assert.Equal("Kilkenny", sale.Customer.ShipToAddress.City);
                 Assert.Equal(new[] { "CUP-400" }, sale.Items.Select(i => i.ItemLookupCode));
+
+                DataManager.execCommand("INSERT INTO Exchange (DateCreated, Comment, Data) VALUES ('2026-12-12 10:00:00', N'WO-1007', N'<Order><AddressInfo type=\"BILL\"><Name><First>Ciara</First><Last>Nolan</Last></Name><City>Sligo</City></AddressInfo><AddressInfo type=\"SHIP\" id=\"NONE\"/><Item><Code>TEA-300</Code><Unit-Price>6.25</Unit-Price><Quantity>1</Quantity></Item></Order>')");
+                shop.GetWebOrders().Open("WO-1007");
+                Assert.Equal("web-00000009", shop.Pos.Sale.Customer.AccountNumber);
+
+                DataManager.execCommand("INSERT INTO Customer (AccountNumber) VALUES ('web-ABCDEFGH')");
+                Assert.Equal(new[] { "CRITICAL ERROR!" }, shop.GetWebOrders().Open("WO-1007"));
+                Assert.Null(shop.Pos.Sale.Customer);
+                Assert.Empty(shop.Pos.Sale.Items);
+                Assert.Equal(0, shop.Count("SELECT COUNT(*) FROM Customer WHERE AccountNumber = ''"));
             }
         }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,6 +88,21 @@ namespace RALVITRO4POS.Tests
                 step();
             }
             return titles;
+        }
+
+        /// <summary>Runs a step as on a POS machine set to the given culture, e.g. "de-DE", whose decimal separator is a comma.</summary>
+        public static void InCulture(string name, Action step)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo(name);
+            try
+            {
+                step();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         public static T Field<T>(object owner, string name)

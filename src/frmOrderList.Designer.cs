@@ -25,7 +25,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
         private System.Windows.Forms.DataGridViewTextBoxColumn sourcedomain;
         private SplitButton btnToggleProcessed;
         private System.Windows.Forms.ContextMenuStrip contextMenuStrip1;
-        private System.Windows.Forms.ToolStripMenuItem shbowAllToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem filterWebOrdersToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem hideProcessedToolStripMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem2;
         private System.Windows.Forms.ToolStripMenuItem showAllToolStripMenuItem;
@@ -66,7 +66,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.aboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.contextMenuStrip1 = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.shbowAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.filterWebOrdersToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.hideProcessedToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem2 = new System.Windows.Forms.ToolStripSeparator();
             this.showAllToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -137,7 +137,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.grdMain.Sorted += new System.EventHandler(this.grdMain_Sorted);
             this.grdMain.CellDoubleClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdMain_CellDoubleClick);
             this.grdMain.ColumnHeaderMouseClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.grdMain_ColumnHeaderMouseClick);
-            this.grdMain.ColumnSortModeChanged += new System.Windows.Forms.DataGridViewColumnEventHandler(this.dataGridView1_ColumnSortModeChanged);
+            this.grdMain.ColumnSortModeChanged += new System.Windows.Forms.DataGridViewColumnEventHandler(this.grdMain_ColumnSortModeChanged);
             this.grdMain.SelectionChanged += new System.EventHandler(this.grdMain_SelectionChanged);
             this.grdMain.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.grdMain_CellContentClick);
             // 
@@ -262,7 +262,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.unprocessedWebOrdersToolStripMenuItem.Size = new System.Drawing.Size(205, 22);
             this.unprocessedWebOrdersToolStripMenuItem.Tag = "0";
             this.unprocessedWebOrdersToolStripMenuItem.Text = "Unprocessed WebOrders";
-            this.unprocessedWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.allWebOrdersToolStripMenuItem_Click);
+            this.unprocessedWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.mnuFilterWebOrders);
             // 
             // toolStripMenuItem1
             // 
@@ -275,7 +275,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.cancelledWebOrdersToolStripMenuItem.Size = new System.Drawing.Size(205, 22);
             this.cancelledWebOrdersToolStripMenuItem.Tag = "2";
             this.cancelledWebOrdersToolStripMenuItem.Text = "Cancelled WebOrders";
-            this.cancelledWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.allWebOrdersToolStripMenuItem_Click);
+            this.cancelledWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.mnuFilterWebOrders);
             // 
             // allWebOrdersToolStripMenuItem
             // 
@@ -283,7 +283,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.allWebOrdersToolStripMenuItem.Size = new System.Drawing.Size(205, 22);
             this.allWebOrdersToolStripMenuItem.Tag = "9";
             this.allWebOrdersToolStripMenuItem.Text = "All WebOrders";
-            this.allWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.allWebOrdersToolStripMenuItem_Click);
+            this.allWebOrdersToolStripMenuItem.Click += new System.EventHandler(this.mnuFilterWebOrders);
             // 
             // helpToolStripMenuItem
             // 
@@ -303,21 +303,21 @@ namespace elriria.ecommerce.pos2009.ralvitro
             // contextMenuStrip1
             // 
             this.contextMenuStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.shbowAllToolStripMenuItem,
+            this.filterWebOrdersToolStripMenuItem,
             this.toolStripMenuItem3,
             this.setWebOrderStatusToolStripMenuItem});
             this.contextMenuStrip1.Name = "contextMenuStrip1";
             this.contextMenuStrip1.Size = new System.Drawing.Size(189, 54);
             // 
-            // shbowAllToolStripMenuItem
+            // filterWebOrdersToolStripMenuItem
             // 
-            this.shbowAllToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.filterWebOrdersToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.hideProcessedToolStripMenuItem,
             this.toolStripMenuItem2,
             this.showAllToolStripMenuItem});
-            this.shbowAllToolStripMenuItem.Name = "shbowAllToolStripMenuItem";
-            this.shbowAllToolStripMenuItem.Size = new System.Drawing.Size(188, 22);
-            this.shbowAllToolStripMenuItem.Text = "Filter WebOrders";
+            this.filterWebOrdersToolStripMenuItem.Name = "filterWebOrdersToolStripMenuItem";
+            this.filterWebOrdersToolStripMenuItem.Size = new System.Drawing.Size(188, 22);
+            this.filterWebOrdersToolStripMenuItem.Text = "Filter WebOrders";
             // 
             // hideProcessedToolStripMenuItem
             // 
@@ -325,7 +325,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.hideProcessedToolStripMenuItem.Size = new System.Drawing.Size(158, 22);
             this.hideProcessedToolStripMenuItem.Tag = "0";
             this.hideProcessedToolStripMenuItem.Text = "Hide Processed";
-            this.hideProcessedToolStripMenuItem.Click += new System.EventHandler(this.allWebOrdersToolStripMenuItem_Click);
+            this.hideProcessedToolStripMenuItem.Click += new System.EventHandler(this.mnuFilterWebOrders);
             // 
             // toolStripMenuItem2
             // 
@@ -338,7 +338,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.showAllToolStripMenuItem.Size = new System.Drawing.Size(158, 22);
             this.showAllToolStripMenuItem.Tag = "9";
             this.showAllToolStripMenuItem.Text = "Show All";
-            this.showAllToolStripMenuItem.Click += new System.EventHandler(this.allWebOrdersToolStripMenuItem_Click);
+            this.showAllToolStripMenuItem.Click += new System.EventHandler(this.mnuFilterWebOrders);
             // 
             // toolStripMenuItem3
             // 
@@ -405,7 +405,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.btnToggleProcessed.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
             this.btnToggleProcessed.UseVisualStyleBackColor = true;
             this.btnToggleProcessed.Click += new System.EventHandler(this.btnToggleProcessed_Click);
-            this.btnToggleProcessed.ButtonClick += new System.EventHandler(this.button1_Click);
+            this.btnToggleProcessed.ButtonClick += new System.EventHandler(this.btnToggleProcessed_ButtonClick);
             // 
             // btnPrintPackingList
             // 

@@ -192,7 +192,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
         {
         }
 
-        private void dataGridView1_ColumnSortModeChanged(object sender, DataGridViewColumnEventArgs e)
+        private void grdMain_ColumnSortModeChanged(object sender, DataGridViewColumnEventArgs e)
         {
             nSearchColumn = e.Column.Index;
         }
@@ -1375,7 +1375,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
         /// Switches the filter between unprocessed and all orders. Any other current value, such as
         /// cancelled, goes back to unprocessed.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnToggleProcessed_ButtonClick(object sender, EventArgs e)
         {
             int nOriginalStatus = Convert.ToInt16(btnToggleProcessed.Tag);
 
@@ -1392,7 +1392,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
         /// Shared by every filter menu item. Each item's Tag ("0", "2" or "9") must be one of the
         /// STATUS_ values.
         /// </summary>
-        private void allWebOrdersToolStripMenuItem_Click(object sender, EventArgs e)
+        private void mnuFilterWebOrders(object sender, EventArgs e)
         {
             ToolStripMenuItem tsender = (ToolStripMenuItem) sender;
             retrieveOrders(Convert.ToInt16(tsender.Tag));

@@ -286,9 +286,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             // This part runs even when the update above failed, because that exception was caught
             // inside the callback.
             debug("Retrieving weborder to check options");
-            Order l_Order;
-
-            l_Order = CurrentWebOrder;
+            Order l_Order = CurrentWebOrder;
 
             //Find out if 'CUSTOMERISTEMPORARY' is true, set Customer.Active=0
             if (l_Order.xml.Length > 3)

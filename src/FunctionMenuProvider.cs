@@ -29,7 +29,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             buttons.Add(new FunctionMenuButton("Get Web Orders"));
 
             this.functionMenu[0] =new FunctionMenu("Tasks", buttons.ToArray());
-;        }
+        }
 
         /// <summary>
         /// Returns the same array built once in the constructor on every call.

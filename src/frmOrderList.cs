@@ -156,8 +156,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
 
             debug("retrieveOrders:START, nMaxStatusID = " + nMaxStatusID.ToString());
 
-            List<Order> orders = null;
-                orders = DataManager.getOrderList(sSortedColumn, txtSearch.Text, nMaxStatusID);
+            List<Order> orders = DataManager.getOrderList(sSortedColumn, txtSearch.Text, nMaxStatusID);
                 if (orders == null)
                 {
                     POSAddIn.throwError("Unable to get Order List()!");
@@ -943,7 +942,6 @@ namespace elriria.ecommerce.pos2009.ralvitro
                                                                                                        sAccountNumber
                                                                                                            =
                                                                                                            "web-00000001";
-                                                                                                       ;
                                                                                                    }
                                                                                                    else
                                                                                                    {
@@ -1377,8 +1375,6 @@ namespace elriria.ecommerce.pos2009.ralvitro
         /// </summary>
         private void btnToggleProcessed_ButtonClick(object sender, EventArgs e)
         {
-            int nOriginalStatus = Convert.ToInt16(btnToggleProcessed.Tag);
-
             // The Tag may be the designer's string "0" or an int set by retrieveOrders;
             // Convert.ToInt16 accepts both.
             btnToggleProcessed.Tag = Convert.ToInt16(btnToggleProcessed.Tag) == STATUS_UNPROCESSED
@@ -1407,8 +1403,6 @@ namespace elriria.ecommerce.pos2009.ralvitro
         {
             MessageBox.Show("ElriRia RALVITRO for Microsoft Dynamics POS 2009" +
                 "\n\n\nFor Support, please visit http://partner.support.example/", "About RALVITRO for POS 2009");
-        
-        ;
         }
 
         private void grdMain_ColumnHeaderMouseClick(object sender, DataGridViewCellMouseEventArgs e)

@@ -145,7 +145,7 @@ public static class transactionManager
         ISales t = (ISales)PosInstance.CurrentTransaction;
 
         //create a payment 
-        IAccountPaymentCharge ac = t.AccountPaymentCharges.AddNew(amount);
+        t.AccountPaymentCharges.AddNew(amount);
 
         PosInstance.RefreshUI();
     }
@@ -157,7 +157,7 @@ public static class transactionManager
 
         // The same transaction is cast to an order here, so it must implement both sales and order
         // views.
-        IVoucherCharge vc = ((IOrder)t).VoucherCharges.AddNew(voucherNumber);
+        ((IOrder)t).VoucherCharges.AddNew(voucherNumber);
 
         PosInstance.RefreshUI();
     }

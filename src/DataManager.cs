@@ -254,13 +254,13 @@ namespace elriria.ecommerce.pos2009.ralvitro
                     IOrder order = (IOrder)transaction;
                     // Mail variables are newline-separated key=value pairs, e.g.
                     // "cashiername=First Last\ntransactionnumber=1234\nshippingservice=Ground".
-                    string sVbCrLf = "\n";
+                    string sNewLine = "\n";
                     string sMailVars = string.Empty;
 
                     sMailVars += "cashiername=" + transactionManager.PosInstance.Employee.FirstName + " " +
-                        transactionManager.PosInstance.Employee.LastName + sVbCrLf;
+                        transactionManager.PosInstance.Employee.LastName + sNewLine;
 
-                    sMailVars += "transactionnumber=" + transaction.ReceiptNumber.ToString() + sVbCrLf;
+                    sMailVars += "transactionnumber=" + transaction.ReceiptNumber.ToString() + sNewLine;
                     sMailVars += "shippingservice=" + order.ShippingCharge.Description;
 
                     // Runs on the same connection callback after the status update. If the update

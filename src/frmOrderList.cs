@@ -482,8 +482,8 @@ namespace elriria.ecommerce.pos2009.ralvitro
         private string formatDBAddressAsText(SqlDataReader reader)
         {
             string nl = "\r\n";
-            string x = string.Empty;
-            string y = string.Empty;
+            string sFieldName = string.Empty;
+            string sFieldValue = string.Empty;
             string returnResult = Convert.ToString(reader["FirstName"]) + " " +
                                   Convert.ToString(reader["LastName"]) + nl;
 
@@ -493,15 +493,15 @@ namespace elriria.ecommerce.pos2009.ralvitro
 
             for (int i = 0; i < asFields.Length; i++)
             {
-                x = asFields[i];
-                y = Convert.ToString(reader[x]);
+                sFieldName = asFields[i];
+                sFieldValue = Convert.ToString(reader[sFieldName]);
 
-                if (y.Length < 1)
+                if (sFieldValue.Length < 1)
                 {
                 }
-                else if (x == "State")
-                    returnResult = returnResult + y + " " + Convert.ToString(reader["Zip"]) + nl;
-                else returnResult = returnResult + y + nl;
+                else if (sFieldName == "State")
+                    returnResult = returnResult + sFieldValue + " " + Convert.ToString(reader["Zip"]) + nl;
+                else returnResult = returnResult + sFieldValue + nl;
             }
 
             returnResult = returnResult + nl +
@@ -556,8 +556,8 @@ namespace elriria.ecommerce.pos2009.ralvitro
         private string formatAddressAsText(string[,] arrAddress)
         {
             string nl = "\r\n";
-            string x = string.Empty;
-            string y = string.Empty;
+            string sFieldName = string.Empty;
+            string sFieldValue = string.Empty;
             string returnResult = getAddressElement(arrAddress, "FirstName") + " " +
                                   getAddressElement(arrAddress, "LastName") + nl;
 
@@ -565,16 +565,16 @@ namespace elriria.ecommerce.pos2009.ralvitro
 
             for (int i = 0; i < asFields.Length; i++)
             {
-                x = asFields[i];
-                y = getAddressElement(arrAddress, x);
+                sFieldName = asFields[i];
+                sFieldValue = getAddressElement(arrAddress, sFieldName);
 
-                if (y.Length < 1)
+                if (sFieldValue.Length < 1)
                 {
                 }
-                else if (x == "State")
-                    returnResult = returnResult + y + " " +
+                else if (sFieldName == "State")
+                    returnResult = returnResult + sFieldValue + " " +
                                    getAddressElement(arrAddress, "Zip") + nl;
-                else returnResult = returnResult + y + nl;
+                else returnResult = returnResult + sFieldValue + nl;
             }
 
             returnResult = returnResult + nl +
@@ -1502,13 +1502,13 @@ namespace elriria.ecommerce.pos2009.ralvitro
         /// </summary>
         static string getHelperExecutablePath()
         {
-            string helperOneFolderPath;
+            string x86HelperPath;
             string helperExe = "PrintPicklist.exe";
             var subDirectory = "\\Microsoft Dynamics - Point of Sale\\Addins\\ElriRia-RALVITRO4POS\\" + helperExe;
-            helperOneFolderPath = Environment.GetEnvironmentVariable("ProgramFiles(x86)") + subDirectory;
-            if (System.IO.File.Exists(helperOneFolderPath))
+            x86HelperPath = Environment.GetEnvironmentVariable("ProgramFiles(x86)") + subDirectory;
+            if (System.IO.File.Exists(x86HelperPath))
             {
-                return helperOneFolderPath;
+                return x86HelperPath;
             }
             return Environment.GetEnvironmentVariable("ProgramFiles") + subDirectory;
         }

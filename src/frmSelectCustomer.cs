@@ -18,7 +18,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
         private DataGridViewTextBoxColumn AccountNumber;
         private GroupBox groupBox1;
         private GroupBox groupBox2;
-        private DataGridViewTextBoxColumn sourcedomain;
+        private DataGridViewTextBoxColumn CustomerAddress;
         private DataGridView grdCustomers;
         private Label label1;
         private Label label2;
@@ -93,7 +93,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.groupBox2 = new GroupBox();
             this.grdCustomers = new DataGridView();
             this.CustomerName = new DataGridViewTextBoxColumn();
-            this.sourcedomain = new DataGridViewTextBoxColumn();
+            this.CustomerAddress = new DataGridViewTextBoxColumn();
             this.AccountNumber = new DataGridViewTextBoxColumn();
             this.panel1.SuspendLayout();
             this.groupBox1.SuspendLayout();
@@ -186,7 +186,7 @@ namespace elriria.ecommerce.pos2009.ralvitro
             style.WrapMode = DataGridViewTriState.True;
             this.grdCustomers.ColumnHeadersDefaultCellStyle = style;
             this.grdCustomers.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize;
-            this.grdCustomers.Columns.AddRange(new DataGridViewColumn[] { this.CustomerName, this.sourcedomain, this.AccountNumber });
+            this.grdCustomers.Columns.AddRange(new DataGridViewColumn[] { this.CustomerName, this.CustomerAddress, this.AccountNumber });
             this.grdCustomers.Cursor = Cursors.Default;
             style2.Alignment = DataGridViewContentAlignment.MiddleLeft;
             style2.BackColor = SystemColors.Window;
@@ -222,12 +222,12 @@ namespace elriria.ecommerce.pos2009.ralvitro
             this.CustomerName.MinimumWidth = 100;
             this.CustomerName.Name = "CustomerName";
             this.CustomerName.ReadOnly = true;
-            this.sourcedomain.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
-            this.sourcedomain.HeaderText = "Address";
-            this.sourcedomain.MinimumWidth = 200;
-            this.sourcedomain.Name = "sourcedomain";
-            this.sourcedomain.ReadOnly = true;
-            this.sourcedomain.Width = 200;
+            this.CustomerAddress.AutoSizeMode = DataGridViewAutoSizeColumnMode.AllCellsExceptHeader;
+            this.CustomerAddress.HeaderText = "Address";
+            this.CustomerAddress.MinimumWidth = 200;
+            this.CustomerAddress.Name = "CustomerAddress";
+            this.CustomerAddress.ReadOnly = true;
+            this.CustomerAddress.Width = 200;
             this.AccountNumber.HeaderText = "AccountNumber";
             this.AccountNumber.Name = "AccountNumber";
             this.AccountNumber.ReadOnly = true;
